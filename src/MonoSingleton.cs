@@ -27,6 +27,12 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
             return null;
         }
     }
+    // 唤醒时初始化
+    void Awake()
+    {
+        OnStart();
+    }
+
     protected virtual void OnStart()
     {
 
