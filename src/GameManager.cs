@@ -17,6 +17,17 @@ public class GameManager : MonoBehaviour
     public enum GameState { Preparation, InLevel, GameOver }
     public GameState CurrentState => new GameState();
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        // 显示关卡目标
+        BattleUI.Instance.SetTargetGold(targetGold);
+    }
+
     public void EnterPreparationRoom()
     {
 

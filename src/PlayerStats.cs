@@ -19,6 +19,13 @@ public class PlayerStats : MonoBehaviour, IDamageable
     /// </summary>
     public float CurrentMoveSpeed => baseMoveSpeed * moveSpeedMultiplier;
 
+    void Start()
+    {
+        // 满血开局
+        currentHealth = maxHealth;
+        BattleUI.Instance.InitHp(maxHealth);
+    }
+
     public void TakeDamage(float amount, Vector2? knockbackSource = null, float knockbackForce = 0f)
     {
         // damageTakenMultiplier scales incoming damage: 10 times MaskA's 0.9 gives 9.

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -39,5 +40,22 @@ public class JoinTests
         EngineLoop.Reset();
         DataManger placed = new GameObject("Placed").AddComponent<DataManger>();
         Assert.Same(placed, DataManger.Instance);
+    }
+
+    [Fact]
+    public void ArenaStartBuildsLevelAndHud()
+    {
+        Host.Arena();
+        EngineLoop.Step();
+
+        Assert.NotNull(GameManager.Instance);
+        Assert.NotNull(Object.FindObjectOfType<PlayerController>());
+        Assert.NotNull(Object.FindObjectOfType<EnemyMelee>());
+        Assert.NotNull(Object.FindObjectOfType<EnemyRanged>());
+        Assert.NotNull(Object.FindObjectOfType<GoldPickup>());
+        Assert.Equal(4, Physics2D.OverlapCircleAll(Vector2.zero, 10).Count(c => c.CompareTag("Wall") && c.gameObject.layer == LayerMask.NameToLayer("Wall")));
+        Assert.Equal("目标:50灵魂", BattleUI.Instance.targetGold.text);
+        Assert.Equal("HP:100", BattleUI.Instance.HP.text);
+        Assert.Equal(100, BattleUI.Instance.HpSlider.value);
     }
 }
