@@ -65,6 +65,11 @@ public static class Host
         ui.tip = Text(ui.panel, "");
         ui.panel.SetActive(false);
 
+        // 右侧传送门
+        GameObject portal = new GameObject("Portal");
+        portal.transform.position = new Vector3(8, 0, 0);
+        portal.AddComponent<EndgameTrigger>().Collider = portal.AddComponent<BoxCollider2D>();
+
         TestSceneSetup setup = new GameObject("TestSceneSetup").AddComponent<TestSceneSetup>();
         setup.playerPrefab = player;
         setup.enemyMeleePrefab = melee;

@@ -16,6 +16,7 @@ public class EnemyBase : MonoBehaviour, IDamageable
     public float patrolWaitTime = 1f;
 
     protected float currentDamage;
+    protected float currentHealth;
     protected Rigidbody2D rb;
     protected Transform playerTransform;
     protected Vector2 startPosition; // 用于巡逻参考
@@ -40,6 +41,7 @@ public class EnemyBase : MonoBehaviour, IDamageable
         // Damage grows by half the difficulty excess: with base 10 at level 5 (multiplier 1.4),
         // damage is 10.2.
         currentDamage = baseDamage + (difficulty - 1) * 0.5f; // 攻击力增长
+        currentHealth = baseMaxHealth * difficulty; // 生命值随难度增长
         // Scales the serialized field itself, so calling this again would compound the speed
         // increase.
         moveSpeed *= difficulty;
@@ -116,14 +118,17 @@ public class EnemyBase : MonoBehaviour, IDamageable
     public void TakeDamage(float amount, Vector2? knockbackSource = null, float knockbackForce = 0f)
     {
         Debug.Log($"敌人受到 {amount} 点伤害");
+        currentHealth -= amount;
 
-        // Knockback needs both a source position and a positive force; the damage amount itself
-        // only goes to the log here.
+        // Knockback needs both a source position and a positive force.
         if (knockbackSource != null && knockbackForce > 0)
         {
             Vector2 knockbackDir = ((Vector2)transform.position - knockbackSource.Value).normalized;
             rb.AddForce(knockbackDir * knockbackForce, ForceMode2D.Impulse);
         }
+
+        if (currentHealth <= 0)
+            Die();
     }
 
     // 死亡处理
@@ -132,6 +137,8 @@ public class EnemyBase : MonoBehaviour, IDamageable
         // 掉落金币
         GameObject gold = Instantiate(Resources.Load<GameObject>("Prefabs/Gold"), transform.position, Quaternion.identity);
         Destroy(gameObject);
+        // 达成目标后击杀即开启传送门
+        FindObjectOfType<EndgameTrigger>()?.Open();
     }
 
     /// <summary>

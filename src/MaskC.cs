@@ -30,7 +30,7 @@ public class MaskC : MonoBehaviour, IMask
 
     public void OnEquip(PlayerController player)
     {
-        
+        player.SetInvertedControls(true, InvertDuration);
     }
 
     public void OnUnequip(PlayerController player)

@@ -23,12 +23,38 @@ public class PlayerController : MonoBehaviour
     [Header("面具系统")]
     public MonoBehaviour[] availableMaskComponents; // 预先挂载的面具组件
     private List<IMask> currentMasks = new();       // 当前装备的面具
+    private float nextAbilityTime;                  // 技能冷却结束时间
 
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
         stats = GetComponent<PlayerStats>();
+    }
+
+    void Update()
+    {
+        // 移动（反转时方向相反）
+        Vector2 move = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
+        if (controlsInverted) move = -move;
+        if (move != Vector2.zero) LastMoveDirection = move.normalized;
+        rb.velocity = move.normalized * stats.CurrentMoveSpeed;
+
+        // 1-3 切换面具
+        for (int i = 0; i < 3; i++)
+            if (Input.GetKeyDown(KeyCode.Alpha1 + i)) EquipMask(i);
+
+        IMask mask = GetCurrentMask();
+        if (mask == null) return;
+        // 空格释放技能，受冷却限制
+        if (Input.GetKey(KeyCode.Space) && Time.time >= nextAbilityTime)
+        {
+            mask.UseAbility();
+            nextAbilityTime = Time.time + mask.CurrentCooldown;
+        }
+        // U 花费灵魂升级面具
+        if (Input.GetKeyDown(KeyCode.U) && GameManager.Instance.SpendGold(mask.GetUpgradeCost()))
+            mask.Upgrade();
     }
 
     // 装备面具（外部调用）
