@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -69,6 +70,9 @@ public static class Host
         GameObject portal = new GameObject("Portal");
         portal.transform.position = new Vector3(8, 0, 0);
         portal.AddComponent<EndgameTrigger>().Collider = portal.AddComponent<BoxCollider2D>();
+        InteractiveObject door = portal.AddComponent<InteractiveObject>();
+        door.onInteract = new UnityEvent();
+        door.onInteract.AddListener(() => GameManager.Instance.EnterPreparationRoom());
 
         TestSceneSetup setup = new GameObject("TestSceneSetup").AddComponent<TestSceneSetup>();
         setup.playerPrefab = player;

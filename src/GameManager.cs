@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class GameManager : MonoBehaviour
 {
@@ -30,7 +31,8 @@ public class GameManager : MonoBehaviour
 
     public void EnterPreparationRoom()
     {
-
+        // 回到大厅
+        SceneManager.LoadScene(0);
     }
 
     public void StartNextLevel()

@@ -11,4 +11,11 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public Button upgradeBtn;
     public GameObject upgradePanel;
+
+    void Start()
+    {
+        startBtn.onClick.AddListener(() => SceneManager.LoadScene(1));
+        quitBtn.onClick.AddListener(Application.Quit);
+        upgradeBtn.onClick.AddListener(() => upgradePanel.SetActive(true));
+    }
 }

@@ -14,7 +14,24 @@ public class RoomObject : MonoBehaviour
     [Header("生成概率 (0-1)")]
     [Range(0, 1)] public float enemySpawnChance = 0.5f; // 生成敌人的概率
     [Range(0, 1)] public float goldSpawnChance = 0.7f; // 生成金币的概率
-    
+
+    void Start()
+    {
+        foreach (SpawnPoint point in GetComponentsInChildren<SpawnPoint>())
+        {
+            // 敌人优先，Any 没生成敌人时再按概率生成金币
+            if (point.type != SpawnPoint.SpawnType.Gold && Random.value < enemySpawnChance)
+                Spawn(enemyPrefabs, point);
+            else if (point.type != SpawnPoint.SpawnType.Enemy && Random.value < goldSpawnChance)
+                Spawn(goldPrefabs, point);
+        }
+    }
+
+    void Spawn(GameObject[] prefabs, SpawnPoint point)
+    {
+        Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.transform.position, Quaternion.identity);
+    }
+
     // 更新门状态
     public void UpdateDoor (Vector2 dir)
     {
