@@ -27,6 +27,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
             return null;
         }
     }
+
     // 唤醒时初始化
     void Awake()
     {
