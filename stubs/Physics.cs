@@ -72,8 +72,7 @@ namespace UnityEngine
             for (float t = 0; t <= distance && candidates.Count > 0;)
             {
                 Vector2 p = origin + direction.normalized * t;
-                var nearest = candidates.OrderBy(c => c.Gap(p, Vector2.zero, 0)).First();
-                float gap = nearest.Gap(p, Vector2.zero, 0);
+                var (gap, nearest) = candidates.Select(c => (c.Gap(p, Vector2.zero, 0), c)).MinBy(h => h.Item1);
                 if (gap <= 1e-4f) return new RaycastHit2D { collider = nearest };
                 t += gap;
             }

@@ -82,11 +82,12 @@ public class HallTests
         UpgradePanel panel = Panel();
         EngineLoop.Step();
         Assert.Equal("灵魂:30", panel.totalGold.text);
+        bool[] Shown() => new[] { panel.content1, panel.content2, panel.content3 }.Select(c => c.activeInHierarchy).ToArray();
 
         panel.upgradeBtn2.onClick.Invoke();
-        Assert.Equal(new[] { false, true, false }, new[] { panel.content1, panel.content2, panel.content3 }.Select(c => c.activeInHierarchy));
+        Assert.Equal(new[] { false, true, false }, Shown());
         panel.upgradeBtn3.onClick.Invoke();
-        Assert.Equal(new[] { false, false, true }, new[] { panel.content1, panel.content2, panel.content3 }.Select(c => c.activeInHierarchy));
+        Assert.Equal(new[] { false, false, true }, Shown());
         panel.closeBtn.onClick.Invoke();
         Assert.False(panel.gameObject.activeInHierarchy);
     }
