@@ -41,8 +41,11 @@ public static class Host
         stats.controller = controller;
         controller.maskSpriteRenderer = player.AddComponent<SpriteRenderer>();
         MaskA maskA = player.AddComponent<MaskA>();
+        MaskB maskB = player.AddComponent<MaskB>();
+        MaskC maskC = player.AddComponent<MaskC>();
         maskA.projectilePrefab = Bullet("Player");
-        controller.availableMaskComponents = new MonoBehaviour[] { maskA, player.AddComponent<MaskB>(), player.AddComponent<MaskC>() };
+        (maskA.maskSprite, maskB.maskSprite, maskC.maskSprite) = (new Sprite(), new Sprite(), new Sprite());
+        controller.availableMaskComponents = new MonoBehaviour[] { maskA, maskB, maskC };
 
         GameObject melee = Body("EnemyMelee", "Enemy");
         melee.AddComponent<EnemyMelee>().animator = melee.AddComponent<Animator>();

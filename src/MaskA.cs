@@ -4,6 +4,7 @@ using UnityEngine;
 public class MaskA : MonoBehaviour, IMask
 {
     public Sprite icon;
+    public Sprite maskSprite; // 覆盖在玩家上的精灵
     // 基础属性
     [Header("属性修正")]
     public float speedBonusMultiplier = 1.2f;    // 移速+20%
@@ -25,7 +26,7 @@ public class MaskA : MonoBehaviour, IMask
     // 接口实现
     public string MaskName => "专注面具";
     public Sprite Icon => icon;
-    public Sprite MaskSprite { get; }
+    public Sprite MaskSprite => maskSprite;
     /// <summary>
     /// Cooldown is the inverse of shots per second: 2 shots per second gives 0.5 seconds.
     /// </summary>

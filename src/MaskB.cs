@@ -4,6 +4,7 @@ using UnityEngine;
 public class MaskB : MonoBehaviour, IMask
 {
     public Sprite icon;
+    public Sprite maskSprite; // 覆盖在玩家上的精灵
     // 基础属性
     [Header("属性修正")]
     public float speedPenaltyMultiplier = 0.8f;
@@ -25,7 +26,7 @@ public class MaskB : MonoBehaviour, IMask
     // 接口实现
     public string MaskName => "狂暴面具";
     public Sprite Icon => icon;
-    public Sprite MaskSprite { get; }
+    public Sprite MaskSprite => maskSprite;
     public float CurrentCooldown => slashCooldown;
     public float MaxCooldown => slashCooldown;
 

@@ -4,6 +4,7 @@ using UnityEngine;
 public class MaskC : MonoBehaviour, IMask
 {
     public Sprite icon;
+    public Sprite maskSprite; // 覆盖在玩家上的精灵
     // 技能参数
     [Header("技能参数")]
     public float shockwaveRadius = 5f;
@@ -20,7 +21,7 @@ public class MaskC : MonoBehaviour, IMask
     // 接口实现
     public string MaskName => "禁锢面具";
     public Sprite Icon => icon;
-    public Sprite MaskSprite { get; }
+    public Sprite MaskSprite => maskSprite;
     /// <summary>
     /// MaxCooldown is fixed at 12, while the cooldown field can be changed in the inspector.
     /// </summary>

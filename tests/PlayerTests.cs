@@ -33,6 +33,7 @@ public class PlayerTests
         Assert.Equal(1.2f, stats.moveSpeedMultiplier, 4);
         Assert.Equal(0.9f, stats.damageTakenMultiplier, 4);
         Assert.Same(Resources.Load<Sprite>("Mask/MaskA_Icon"), BattleUI.Instance.maskImage.sprite);
+        Assert.Same(Play.Player.GetComponent<MaskA>().maskSprite, Play.Player.maskSpriteRenderer.sprite);
 
         Play.Frames(1, KeyCode.Alpha2);
         Assert.Equal(0.8f, stats.moveSpeedMultiplier, 4);
