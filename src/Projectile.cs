@@ -36,6 +36,7 @@ public class Projectile : MonoBehaviour
         {
             var target = other.GetComponent<IDamageable>();
             target?.TakeDamage(damage);
+            Destroy(gameObject); // 命中即销毁
         }
     }
 

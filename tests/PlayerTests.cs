@@ -48,15 +48,19 @@ public class PlayerTests
         TestSceneSetup setup = Play.Begin();
         setup.enemyMeleePrefab.GetComponent<EnemyBase>().baseMaxHealth = 20;
         EnemyMelee enemy = Play.Spawn<EnemyMelee>(setup.enemyMeleePrefab, 4, 0);
+        EnemyMelee behind = Play.Spawn<EnemyMelee>(setup.enemyMeleePrefab, 6, 0);
         Play.Frames(1, KeyCode.Alpha1);
         Play.Frames(1, KeyCode.D);
 
-        Play.Frames(20, KeyCode.Space);
+        Play.Frames(5, KeyCode.Space);
         Assert.Equal(1, Shots());
+        Play.Frames(15, KeyCode.Space);
+        Assert.Equal(0, Shots());
         Assert.True(enemy == null);
+        Assert.False(behind == null);
         Assert.Equal(100f, Play.Player.stats.currentHealth);
         Play.Frames(6, KeyCode.Space);
-        Assert.Equal(2, Shots());
+        Assert.Equal(1, Shots());
     }
 
     [Fact]
@@ -189,7 +193,7 @@ public class PlayerTests
 
         Play.Frames(20);
         Assert.Equal(90f, Play.Player.stats.currentHealth, 3);
-        Assert.Equal(1, Shots());
+        Assert.Equal(0, Shots());
         Assert.False(shooter == null);
     }
 
