@@ -28,14 +28,18 @@ public class EnemyRanged : EnemyBase
                 // every detected player is already in range.
                 if (distanceToPlayer <= attackRange)
                 {
-                    // A new shot coroutine starts every half-second check, so the actual fire rate
-                    // is bound to that interval rather than to fireRate.
-                    StartCoroutine(ShootRoutine());
+                    // The check waits for each shot's fireRate interval, so shots come fireRate plus
+                    // the half-second check apart.
+                    yield return StartCoroutine(ShootRoutine());
                     currentState = State.Chase;
                 }
                 else ChasePlayer();
             }
-            else StartCoroutine(PatrolRoutine());
+            else
+            {
+                currentState = State.Patrol; // 玩家离开后恢复巡逻
+                yield return StartCoroutine(PatrolRoutine());
+            }
 
             yield return new WaitForSeconds(0.5f); // 状态检查间隔
         }

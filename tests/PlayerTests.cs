@@ -195,6 +195,16 @@ public class PlayerTests
         Assert.Equal(90f, Play.Player.stats.currentHealth, 3);
         Assert.Equal(0, Shots());
         Assert.False(shooter == null);
+        Play.Frames(60);
+        Assert.Equal(90f, Play.Player.stats.currentHealth, 3);
+        Play.Frames(20);
+        Assert.Equal(80f, Play.Player.stats.currentHealth, 3);
+
+        // 玩家离开后回到巡逻
+        Play.Player.transform.position = new Vector3(-9, 0, 0);
+        shooter.transform.position = new Vector3(4, 3, 0);
+        Play.Frames(60);
+        Assert.Equal(-2.1f, shooter.GetComponent<Rigidbody2D>().velocity.y, 3);
     }
 
     [Fact]
