@@ -21,11 +21,10 @@ public class EnemyMelee : EnemyBase
 
             float distanceToPlayer = Vector2.Distance(transform.position, playerTransform.position);
 
-            // A new charge or patrol coroutine starts every half second, whether or not earlier
-            // ones are still running.
+            // The check waits for each charge or patrol to finish before the next one starts.
             if (distanceToPlayer <= detectionRadius)
-                StartCoroutine(PerformCharge());
-            else StartCoroutine(PatrolRoutine());
+                yield return StartCoroutine(PerformCharge());
+            else yield return StartCoroutine(PatrolRoutine());
 
             yield return new WaitForSeconds(0.5f); // 状态检查间隔
         }
@@ -34,6 +33,7 @@ public class EnemyMelee : EnemyBase
     IEnumerator PerformCharge()
     {
         // 蓄力预警阶段
+        currentState = State.Chase; // 撞墙后开始的巡逻就此退出
         rb.velocity = Vector2.zero;
         animator.SetTrigger("ChargePrep");
         yield return new WaitForSeconds(chargePrepTime);

@@ -168,17 +168,16 @@ public class PlayerTests
     {
         TestSceneSetup setup = Play.Begin();
         setup.enemyMeleePrefab.GetComponent<EnemyBase>().detectionRadius = 4;
-        Play.Player.transform.position = new Vector3(-9, 0, 0);
-        Rigidbody2D melee = Play.Spawn<Rigidbody2D>(setup.enemyMeleePrefab, -6, 0);
+        Rigidbody2D melee = Play.Spawn<Rigidbody2D>(setup.enemyMeleePrefab, 2, 0);
 
-        float fastest = 0, leftmost = 0;
-        for (int i = 0; i < 75; i++)
+        float leftmost = 0;
+        for (int i = 0; i < 100; i++)
         {
             EngineLoop.Step();
-            fastest = Mathf.Min(fastest, melee.velocity.x);
+            // 一次只冲锋一次：冲锋途中速度不变
+            if (i >= 30 && i < 90) Assert.Equal(-8f, melee.velocity.x, 3);
             leftmost = Mathf.Min(leftmost, melee.transform.position.x);
         }
-        Assert.Equal(-8f, fastest, 3);
         Assert.InRange(leftmost, -9.5f, -8.5f);
         Assert.True(Play.Player.stats.currentHealth < 100);
     }
