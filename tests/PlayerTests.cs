@@ -174,7 +174,7 @@ public class PlayerTests
         for (int i = 0; i < 100; i++)
         {
             EngineLoop.Step();
-            // 一次只冲锋一次：冲锋途中速度不变
+            // 同一时间只有一次冲锋：冲锋途中速度不变
             if (i >= 30 && i < 90) Assert.Equal(-8f, melee.velocity.x, 3);
             leftmost = Mathf.Min(leftmost, melee.transform.position.x);
         }
