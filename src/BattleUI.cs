@@ -35,7 +35,7 @@ public class BattleUI : MonoSingleton<BattleUI>
     public void SetMask(int maskIndex)
     {
         // Index 0 maps to "Mask/MaskA", 1 to MaskB, and so on.
-        string path = $"Mask/Mask{(char)((int)'A'+maskIndex)}";
+        string path = $"Mask/Mask{(char)('A'+maskIndex)}";
         Sprite sprite = ResLoader.Load<Sprite>(path + "_Icon");
         if (sprite != null)
         {

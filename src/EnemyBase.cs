@@ -87,7 +87,7 @@ public class EnemyBase : MonoBehaviour, IDamageable
     protected virtual IEnumerator PatrolRoutine()
     {
         Vector2 randomDirection = Random.insideUnitCircle * patrolRadius;
-        Vector2 patrolTarget = (Vector2)startPosition + randomDirection;
+        Vector2 patrolTarget = startPosition + randomDirection;
 
         // 移动到巡逻点
         while(Vector2.Distance(transform.position, patrolTarget) > 0.5f)
