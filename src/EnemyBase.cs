@@ -135,7 +135,7 @@ public class EnemyBase : MonoBehaviour, IDamageable
     public void Die()
     {
         // 掉落金币
-        GameObject gold = Instantiate(Resources.Load<GameObject>("Prefabs/Gold"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load<GameObject>("Prefabs/Gold"), transform.position, Quaternion.identity);
         Destroy(gameObject);
         // 达成目标后击杀即开启传送门
         FindObjectOfType<EndgameTrigger>()?.Open();
