@@ -11,7 +11,7 @@ public class Singleton<T> where T : new()
     {
         get
         {
-            return Singleton<T>.instance;
+            return instance;
         }
     }
 }
